@@ -45,6 +45,12 @@ public class Baggage : MonoBehaviour
     public const int COLOR_RED = 1;
     public const int COLOR_BLUE = 2;
     public const int COLOR_BLACK = 0;
+    public enum COLOR
+    {
+        WHITE = COLOR_BLACK,
+        RED = COLOR_RED,
+        BLUE = COLOR_BLUE,
+    }
     // state
     public const int STATE_NONE = 0;
     public const int STATE_MOVE = 1;
