@@ -163,7 +163,7 @@ public static class Player
 		foreach (Component c in t.GetComponents<Component>()) {
 			if (c is Text text) sb.Append("  text=\"").Append(text.text.Replace("\n", "\\n")).Append('"');
 			if (c is InputField field) sb.Append("  input=\"").Append(field.text).Append('"');
-			if (c is Image image && image.enabled && image.sprite != null) sb.Append("  sprite=").Append(image.sprite.name);
+			if (c is Image image && image.sprite != null) sb.Append("  sprite=").Append(image.sprite.name);
 		}
 		sb.Append('\n');
 		foreach (Transform child in t) Show(child, depth + 1, sb);
