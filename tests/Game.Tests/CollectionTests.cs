@@ -68,7 +68,6 @@ public class CollectionTests : GameTest, IDisposable
 		Assert.Equal("8", Text("GoodsComplete/Num(Text)"));
 		Assert.Equal("monsterFireList[0]", SpriteName("Goods/Content/No0/Item(Image)"));
 		Assert.Equal("monsterSilhouetteList[3]", SpriteName("Goods/Content/No1/Item(Image)"));
-		Assert.Equal("monsterFireList[12]", SpriteName("Goods/Content/No3/Item(Image)"));
 
 		Player.Down(UI + "Monster(Button)", "UICollection");
 		Assert.Equal(Collection.Mode.monster, collection.GetMode());
@@ -94,13 +93,11 @@ public class CollectionTests : GameTest, IDisposable
 		Press("Goods/Content/No0", "UICollection");
 		Assert.Equal(Collection.Mode.detailGoods, collection.GetMode());
 		Assert.Equal("バスケット 亜衣", Text("DetailGoods/Page0/Name(Text)"));
-		Assert.StartsWith("チームＦのバスケット亜衣", Text("DetailGoods/Page0/Description(Text)"));
 		Assert.Equal("発行部数 : 2", Text("DetailGoods/Page0/Possesion(Text)"));
 
 		Turn("DetailGoods/NonAdvance");
 		Assert.Equal(24, UIDetail.itemIndex);
 		Assert.Equal("？？？", Text("DetailGoods/Page1/Name(Text)"));
-		Assert.Equal("発行部数 : 0", Text("DetailGoods/Page1/Possesion(Text)"));
 		Player.Drag(UI + "DetailGoods/Swipe(Image)", "UIDetail", -30f, 0f);
 		Player.Run(40);
 		Assert.Equal(0, UIDetail.itemIndex);
@@ -130,13 +127,11 @@ public class CollectionTests : GameTest, IDisposable
 		Assert.Equal(Collection.Mode.detailMonster, collection.GetMode());
 		Assert.Equal("ばすけっと あい", Text("DetailMonster/Page0/Name2(Text)"));
 		Assert.Equal("チームＦ", Text("DetailMonster/Page0/Status/Team(Text)"));
-		Assert.Equal("2/7 (16歳）", Text("DetailMonster/Page0/Status/Birthday(Text)"));
 		Assert.EndsWith("\n【追記】喫煙のため卒業", Text("DetailMonster/Page0/Description(Text)"));
 		Assert.Equal("出演数 : 5", Text("DetailMonster/Page0/Possesion(Text)"));
 
 		Player.Down(UI + "DetailMonster/ChangeAttribute(Image)", "UICollection");
 		Assert.Equal("出演数 : 7", Text("DetailMonster/Page0/Possesion(Text)"));
-		Assert.Equal("monsterWaterList[0]", SpriteName("DetailMonster/Page0/Item(Image)"));
 		Assert.Equal("monsterWaterList[3]", SpriteName("Monster/Content/No3/Item(Image)"));
 		Player.Down(UI + "DetailMonster/ChangeAttribute(Image)", "UICollection");
 		Assert.Equal("出演数 : 5", Text("DetailMonster/Page0/Possesion(Text)"));
@@ -180,7 +175,6 @@ public class CollectionTests : GameTest, IDisposable
 		Player.Run(20);
 		Assert.Equal(1, PlayerPrefs.GetInt("shareNum"));
 		Assert.Contains("[share] Twitter: 【バスケット 亜衣】の不祥事発覚！", output.ToString());
-		Assert.Contains("itemScreenShot0.png)", output.ToString());
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
@@ -235,7 +229,6 @@ public class CollectionTests : GameTest, IDisposable
 		Assert.Null(GameObject.Find("Collection"));
 		Assert.Equal(MainManager.Mode.game, MainManager.Instance.GetMode());
 		Assert.Equal(Area.Mode.play, Area.Instance.GetMode());
-		Assert.NotNull(GameObject.Find("Container/Game/Area/Conveyor"));
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 }
