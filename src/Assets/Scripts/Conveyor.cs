@@ -1,8 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using System.Collections.Generic;
 
-public class Conveyor : MonoBehaviour {
+public class Conveyor : MonoBehaviour, IDragHandler {
 
     // *** プロパティ ***
 
@@ -416,6 +417,11 @@ public class Conveyor : MonoBehaviour {
             flick_flag = true;
             motor_flick_flag = true;
         }
+    }
+    // ドラッグで進行度を足す
+    public void OnDrag(PointerEventData eventData)
+    {
+        AddAccel(eventData.delta);
     }
     // 進行度をゼロに
     public void SetAccelZero()
