@@ -1360,8 +1360,8 @@ public class Area : MonoBehaviour
                 }
                 else
                 {
-                    if (baggageAnimationList.Count == 0 && specialBaggageList.Count == 0)
-                    {
+                    if (baggageAnimationList.Count == 0 && specialBaggageList.Count == 0 && mm.GetMode() != MainManager.Mode.epiStory)
+                    {//ゲームが消えるまで毎フレーム呼ばれるので一度だけ
                         mm.SetMode(MainManager.Mode.epiStory);
                     }                   
                 }
