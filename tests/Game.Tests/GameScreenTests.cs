@@ -109,21 +109,32 @@ public class GameScreenTests : GameTest
 		StartGame();
 		Car car = GameObject.Find("Container/Game/UI_Back/Car/LeftCar").GetComponent<Car>();
 		Baggage member = WaitForMember(b => true);
-		member.Set(3, Baggage.COLOR_RED);
+		int id = member.GetId();
+		member.Set(id, Baggage.COLOR_RED);
 		car.Set(GlobalData.CAR_50_FIRE);
 		Assert.True(Area.Instance.IsSorting(car, member));
 		car.Set(GlobalData.CAR_51_WATER);
 		Assert.False(Area.Instance.IsSorting(car, member));
 		car.Set(ResourceSprite.CAR_52_ATE);
 		Assert.True(Area.Instance.IsSorting(car, member));
-		car.Set(3, Baggage.COLOR_RED);
+		car.Set(id, Baggage.COLOR_RED);
 		Assert.True(Area.Instance.IsSorting(car, member));
-		car.Set(3, Baggage.COLOR_BLUE);
+		car.Set(id, Baggage.COLOR_BLUE);
 		Assert.False(Area.Instance.IsSorting(car, member));
-		car.Set(4);
+		car.Set(id + 1);
 		Assert.False(Area.Instance.IsSorting(car, member));
-		car.Set(3);
+		car.Set(id);
 		Assert.True(Area.Instance.IsSorting(car, member));
+
+		// 右が 52（何でも）：左に合う赤を右へは不正解
+		car.Set(GlobalData.CAR_50_FIRE);
+		GameObject.Find("Container/Game/UI_Back/Car/RightCar").GetComponent<Car>().Set(ResourceSprite.CAR_52_ATE);
+		Area.Instance.combo = 5;
+		Player.Flick(MEMBER, 60f, 0f);
+		Player.Run(60);
+		Assert.Equal(0, Area.Instance.combo);
+		Assert.Equal(0, MainManager.Instance.money);
+		Assert.Empty(PlayerLoop.exceptions);
 	}
 
 	[Fact]
