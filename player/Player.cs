@@ -107,19 +107,22 @@ public static class Player
 
 	public static void Down (string path, string type)
 	{
-		GameObject obj = Find(path);
-		Vector3 point = ScreenPoint(obj);
-		Input.SetMouse(point, true);
-		Handler<IPointerDownHandler>(path, type).OnPointerDown(Event(obj, Vector2.zero));
-		PlayerLoop.Frame();
+		Press(path, type, true);
 	}
 
 	public static void Up (string path, string type)
 	{
+		Press(path, type, false);
+	}
+
+	// ボタン0を物の画面上の点で押す・離す、イベントを送って1フレーム
+	private static void Press (string path, string type, bool pressed)
+	{
 		GameObject obj = Find(path);
-		Vector3 point = ScreenPoint(obj);
-		Input.SetMouse(point, false);
-		Handler<IPointerUpHandler>(path, type).OnPointerUp(Event(obj, Vector2.zero));
+		Input.SetMouse(ScreenPoint(obj), pressed);
+		Component handler = obj.GetComponent(GameType(type));
+		if (pressed) ((IPointerDownHandler)handler).OnPointerDown(Event(obj, Vector2.zero));
+		else ((IPointerUpHandler)handler).OnPointerUp(Event(obj, Vector2.zero));
 		PlayerLoop.Frame();
 	}
 

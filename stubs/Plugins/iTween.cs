@@ -146,18 +146,12 @@ public class iTween : MonoBehaviour
 					path[n + 1] = path[n] + (path[n] - path[n - 1]);
 				}
 				else {
-					to = args["position"] is Vector3 position ? position : from;
-					if (args.Contains("x")) to.x = ToFloat(args["x"]);
-					if (args.Contains("y")) to.y = ToFloat(args["y"]);
-					if (args.Contains("z")) to.z = ToFloat(args["z"]);
+					to = Axes(args["position"] is Vector3 position ? position : from);
 				}
 				break;
 			case Kind.Scale:
 				from = transform.localScale;
-				to = args["scale"] is Vector3 scale ? scale : from;
-				if (args.Contains("x")) to.x = ToFloat(args["x"]);
-				if (args.Contains("y")) to.y = ToFloat(args["y"]);
-				if (args.Contains("z")) to.z = ToFloat(args["z"]);
+				to = Axes(args["scale"] is Vector3 scale ? scale : from);
 				break;
 			case Kind.Value:
 				fromValue = args.Contains("from") ? ToFloat(args["from"]) : 0f;
@@ -251,6 +245,15 @@ public class iTween : MonoBehaviour
 		stopped = true;
 		tweens.Remove(this);
 		Destroy(this);
+	}
+
+	// x, y, z があればその軸だけ置き換える
+	private Vector3 Axes(Vector3 v)
+	{
+		if (args.Contains("x")) v.x = ToFloat(args["x"]);
+		if (args.Contains("y")) v.y = ToFloat(args["y"]);
+		if (args.Contains("z")) v.z = ToFloat(args["z"]);
+		return v;
 	}
 
 	private static float ToFloat(object o)
