@@ -3536,6 +3536,49 @@ public class Area : MonoBehaviour
         SetMode(Mode.play);
     }
 
+    //バナーを押した
+    public void PushBanner()
+    {
+        if (banner.GetMode() == Banner.Mode.none || banner.GetMode() == Banner.Mode.fadeout)
+        {//出ていないバナーは押せない
+            return;
+        }
+
+        int id = banner.GetId();
+        banner.Fadeout();
+
+        if (id == Banner.BANNER_1)
+        {//セール
+            ResetSaleOpenNum();
+            FeverStart();
+        }
+        else if (id == Banner.BANNER_2)
+        {//リーダー
+            ResetSaleLeaderOpenNum();
+            FeverStart();
+        }
+        else if (id == Banner.BANNER_3)
+        {//レビュー
+            ResetReviewOpenNum();
+            Application.OpenURL(MainManager.STORE_FSJ48_URL);
+            isReview = true;
+            PlayerPrefs.SetInt("isReview", 1);
+            mm.returnLeader = MainManager.RETURN_LEADER_REVIEW;
+            FeverStart();
+        }
+        else if (id == Banner.BANNER_4)
+        {//動画
+            ResetAdverOpenNum();
+            mm.returnLeader = MainManager.RETURN_LEADER_MOVIE;
+            mm.ShowMovie(MainManager.MOVIE_TYPE_FEVER);
+        }
+        else if (id == Banner.BANNER_5)
+        {//ワープ
+            ResetWarpOpenNum();
+            mm.ShowMovie(MainManager.MOVIE_TYPE_WARP);
+        }
+    }
+
     public void FeverStart()
     {
         if(mm.returnLeader == 1)
