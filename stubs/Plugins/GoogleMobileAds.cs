@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads (the AdMob Unity plug-in, GoogleMobileAds.Api): there is no ad network.
-// Ads load at once; a banner only keeps its visibility; an interstitial that is shown opens and closes at once.
+// Ads load at once; a banner only keeps its visibility (printing a line when it changes); an interstitial that is
+// shown opens and closes at once.
 using System;
 using UnityEngine;
 
@@ -32,8 +33,14 @@ namespace GoogleMobileAds.Api
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
 		public void LoadAd(AdRequest request) { visible = true; }
-		public void Show() { visible = true; }
-		public void Hide() { visible = false; }
+		public void Show() { SetVisible(true); }
+		public void Hide() { SetVisible(false); }
+
+		private void SetVisible(bool visible)
+		{
+			if (visible != this.visible) Debug.Log("[ad] banner " + (visible ? "shown" : "hidden"));
+			this.visible = visible;
+		}
 	}
 
 	public class InterstitialAd

@@ -1,6 +1,7 @@
 // Stand-in for the i-mobile ad SDK's Unity plug-in (IMobileSdkAdsUnityPlugin, IMobileIconParams): there is
-// no ad network; each icon view shown gets an id and only keeps its visibility.
+// no ad network; each icon view shown gets an id and only keeps its visibility (printing a line when it changes).
 using System.Collections.Generic;
+using UnityEngine;
 
 public class IMobileSdkAdsUnityPlugin
 {
@@ -20,7 +21,11 @@ public class IMobileSdkAdsUnityPlugin
 		return id;
 	}
 
-	public static void setVisibility(int adViewId, bool visible) { visibility[adViewId] = visible; }
+	public static void setVisibility(int adViewId, bool visible)
+	{
+		if (visible != isVisible(adViewId)) Debug.Log("[ad] icon #" + adViewId + " " + (visible ? "shown" : "hidden"));
+		visibility[adViewId] = visible;
+	}
 
 	public static bool isVisible(int adViewId)
 	{
