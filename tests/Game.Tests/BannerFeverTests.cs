@@ -17,26 +17,12 @@ public class BannerFeverTests : GameTest
 		return members + string.Concat(Enumerable.Repeat("ee000", 50 - members.Length / 5));
 	}
 
-	public static Conveyor Walkway ()
-	{
-		return (Conveyor)typeof(Area).GetField("conveyor", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Area.Instance);
-	}
-
 	// プロローグ済みのセーブ（restKey：抽選の残り時間）でゲームを始める
 	public static void Play (string restKey)
 	{
 		PlayerPrefs.SetInt("proStory0", 1);
 		if (restKey != null) PlayerPrefs.SetFloat(restKey, 3f);
 		Player.Run(300);
-	}
-
-	private static string Printed (Action action)
-	{
-		TextWriter original = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { action(); } finally { Console.SetOut(original); }
-		return output.ToString();
 	}
 
 	[Fact]
@@ -148,7 +134,7 @@ public class BannerFeverTests : GameTest
 
 		// 最低速で30分：メンバー25人、5人に1人がゴンドラへ（5か所で満杯）
 		Assert.Equal(next + 24 * 0.1f, PlayerPrefs.GetFloat("meter"), 3);
-		Assert.Equal(5, Walkway().GetDropCount());
+		Assert.Equal(5, Walkway.GetDropCount());
 		Assert.Equal(7, PlayerPrefs.GetInt("combo"));
 		Assert.False(MainManager.Instance.isCombothrough);
 		Assert.Empty(PlayerLoop.exceptions);
@@ -161,7 +147,7 @@ public class BannerFeverTests : GameTest
 		PlayerPrefs.SetString("dropList", DropList(GONDOLA_FIVE));
 		Play("lotterySaleRestInMinuteTime");
 		Area area = Area.Instance;
-		Conveyor walkway = Walkway();
+		Conveyor walkway = Walkway;
 		Assert.Equal(5, walkway.GetDropCount());
 		Player.Click("Area.PushBanner", null);
 		Player.Run(200);
@@ -176,7 +162,7 @@ public class BannerFeverTests : GameTest
 		Assert.Equal("numList[2]", game.FindChild("UI_Back/RemainingMeter/FeverTime/Num2(Image)").GetComponent<Image>().sprite.name);
 		Assert.StartsWith("Texture/BG_fever", game.FindChild("UI_Under/Background").GetComponent<Image>().sprite.name);
 		Player.Run(1);
-		float next = (float)typeof(Area).GetField("nextBaggageMeter", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(area);
+		float next = Field<float>(area, "nextBaggageMeter");
 		Assert.InRange(next - walkway.GetMeter(), 0f, 0.034f);
 
 		for (int i = 0; i < 4000 && area.feverTime > 0f; i++) Player.Run(1);

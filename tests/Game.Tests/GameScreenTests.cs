@@ -24,13 +24,6 @@ public class GameScreenTests : GameTest
 		Player.Run(200);
 	}
 
-	private static T Field<T>(object obj, string name)
-	{
-		return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-	}
-
-	private static Conveyor Walkway { get { return Field<Conveyor>(Area.Instance, "conveyor"); } }
-
 	private static Baggage WaitForMember(Predicate<Baggage> match)
 	{
 		for (int i = 0; i < 5000 && !Walkway.GetBaggageMoveList().Exists(match); i++) Player.Run(1);
@@ -270,12 +263,7 @@ public class GameScreenTests : GameTest
 	{
 		StartWith("");
 		Player.Run(100);
-		StringWriter printed = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(printed);
-		Player.Click("Area.JumpObtenix", null);
-		Console.SetOut(console);
-		Assert.StartsWith("[open] https://apps.example/", printed.ToString());
+		Assert.StartsWith("[open] https://apps.example/", Printed(() => Player.Click("Area.JumpObtenix", null)));
 
 		string[] changes = { "Area.ChangeCollection", "Area.ChangeSetting", "Area.ChangeShop" };
 		for (int i = 0; i < changes.Length; i++) {

@@ -12,11 +12,6 @@ public class LeaveTests : GameTest
 		get { return SA_Singleton<AndroidNotificationManager>.instance.ScheduledNotifications; }
 	}
 
-	private static object Field (object obj, string name)
-	{
-		return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-	}
-
 	// 1時間前のセーブ（1章、最低速 0.0051 m/秒、間隔 0.1 m）
 	[Theory]
 	[InlineData("", 0, 2.52f, 5, 0)]                            // 25人、5人に1人がゴンドラへ（満杯）、コンボは切れる
@@ -34,8 +29,8 @@ public class LeaveTests : GameTest
 		Player.Run(150);
 
 		Assert.Equal(meter, PlayerPrefs.GetFloat("meter"), 3);
-		Assert.Equal(meter, BannerFeverTests.Walkway().GetMeter(), 3);
-		Assert.Equal(drops, BannerFeverTests.Walkway().GetDropCount());
+		Assert.Equal(meter, Walkway.GetMeter(), 3);
+		Assert.Equal(drops, Walkway.GetDropCount());
 		Assert.Equal(combo, Area.Instance.combo);
 		Assert.Empty(PlayerLoop.exceptions);
 	}
@@ -52,7 +47,7 @@ public class LeaveTests : GameTest
 		Assert.InRange(notification.seconds, seconds - 1, seconds);
 		Assert.Equal(SettingData.localNotificationTitle, notification.title);
 		Assert.Contains(notification.text, SettingData.localNotificationMessageList);
-		Assert.Equal(BannerFeverTests.Walkway().GetMeter(), PlayerPrefs.GetFloat("meter"));
+		Assert.Equal(Walkway.GetMeter(), PlayerPrefs.GetFloat("meter"));
 
 		Player.Execute("resume");
 		Assert.Empty(Scheduled);
@@ -90,8 +85,8 @@ public class LeaveTests : GameTest
 	{
 		BannerFeverTests.Play(null);
 		MainManager mm = MainManager.Instance;
-		int icon = (int)Field(mm, "adViewId1");
-		Assert.True((bool)Field(Field(mm, "bannerView"), "visible"));
+		int icon = Field<int>(mm, "adViewId1");
+		Assert.True(Field<bool>(Field<object>(mm, "bannerView"), "visible"));
 		Assert.True(IMobileSdkAdsUnityPlugin.isVisible(icon));
 		Player.Click("Area.ChangeSetting", null);
 		Player.Run(5);
@@ -105,13 +100,8 @@ public class LeaveTests : GameTest
 		for (int i = 0; i < 3; i++) {
 			Area area = Area.Instance;
 			Player.Execute("pause");
-			TextWriter original = Console.Out;
-			StringWriter output = new StringWriter();
-			Console.SetOut(output);
-			Player.Execute("resume");
-			Player.Run(200);
-			Console.SetOut(original);
-			Assert.Equal(shown[i], output.ToString().Contains("[ad] interstitial shown"));
+			string printed = Printed(() => { Player.Execute("resume"); Player.Run(200); });
+			Assert.Equal(shown[i], printed.Contains("[ad] interstitial shown"));
 			Assert.NotSame(area, Area.Instance);
 			Player.Run(waits[i]);
 		}

@@ -7,17 +7,6 @@ using Xunit;
 // 設定画面、ショップ、デバッグパネル
 public class SettingShopTests : GameTest
 {
-	// 印字されたものを拾う（♪、[dialog]）
-	private static string Printed(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return output.ToString();
-	}
-
 	private static void Open(string change)
 	{
 		StartGame();
