@@ -18,7 +18,7 @@ public class BannerFeverTests : GameTest
 	}
 
 	// プロローグ済みのセーブ（restKey：抽選の残り時間）でゲームを始める
-	public static void Play (string restKey)
+	internal static void Play (string restKey)
 	{
 		PlayerPrefs.SetInt("proStory0", 1);
 		if (restKey != null) PlayerPrefs.SetFloat(restKey, 3f);
