@@ -171,7 +171,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue) { return Current.floats.TryGetValue(key, out float v) ? v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Current.strings.TryGetValue(key, out string v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Current.ints.ContainsKey(key) || Current.floats.ContainsKey(key) || Current.strings.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Current.ints[key] = value; Save(); }
 		public static void SetFloat(string key, float value) { Current.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { Current.strings[key] = value; Save(); }

@@ -11,12 +11,10 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static int frameCount { get; private set; }
 		internal static void Advance()
 		{
 			deltaTime = 1f / 60f;
 			time += deltaTime;
-			frameCount++;
 		}
 	}
 
@@ -25,7 +23,6 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public TouchPhase phase;
 		public int fingerId;
 	}
@@ -62,7 +59,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		private float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -85,7 +81,6 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		private Camera cameraOfCanvas;
-		public int sortingOrder;
 		public Camera worldCamera
 		{
 			get { return cameraOfCanvas; }
@@ -161,14 +156,11 @@ namespace UnityEngine
 		public static void InitState(int seed) { random = new System.Random(seed); }
 		public static int Range(int min, int max) { return min >= max ? min : random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
-		public static float value { get { return (float)random.NextDouble(); } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Console.WriteLine(message); }
 		public static void LogException(Exception e)
 		{
 			PlayerLoop.exceptions.Add(e);
@@ -212,9 +204,6 @@ namespace UnityEngine
 	{
 		public readonly string url;
 		public WWW(string url) { this.url = url; }
-		public bool isDone { get { return true; } }
-		public string error { get { return null; } }
-		public string text { get { return string.Empty; } }
 	}
 
 	// 端末のJavaの代わり：DisplayMetrics の density（Screen.dpi / 160）だけ

@@ -35,13 +35,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static GameObject Instantiate(GameObject original) { return PlayerLoop.Clone(original); }
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			if (original is GameObject go) return (T)(Object)PlayerLoop.Clone(go);
-			Component c = original as Component;
-			GameObject clone = PlayerLoop.Clone(c.gameObject);
-			return (T)(Object)clone.components[c.gameObject.components.IndexOf(c)];
-		}
 
 		public static void Destroy(Object obj) { if (obj != null) PlayerLoop.destroyQueue.Add(obj); }
 		public static void DontDestroyOnLoad(Object obj)
@@ -56,10 +49,6 @@ namespace UnityEngine
 				.FirstOrDefault(c => type.IsInstanceOfType(c));
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -70,7 +59,6 @@ namespace UnityEngine
 		private bool active = true;
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
-		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
@@ -134,7 +122,6 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) b.Send(methodName, value);
 		}
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
 
 		public static GameObject Find(string name)
 		{
@@ -153,8 +140,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public class Component : Object
 	{
 		private GameObject owner;
@@ -164,7 +149,6 @@ namespace UnityEngine
 			internal set { owner = value; }
 		}
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
@@ -217,14 +201,6 @@ namespace UnityEngine
 			IEnumerator routine = (IEnumerator)Method(methodName, 0).Invoke(this, null);
 			return PlayerLoop.StartCoroutine(this, routine, methodName);
 		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in PlayerLoop.coroutines.Where(c => c.owner == this && c.methodName == methodName)) c.done = true;
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in PlayerLoop.coroutines.Where(c => c.owner == this)) c.done = true;
-		}
 
 		private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal MethodInfo Method(string methodName, int argCount)
@@ -262,6 +238,4 @@ namespace UnityEngine
 	public class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 }

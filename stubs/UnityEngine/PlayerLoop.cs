@@ -241,7 +241,6 @@ namespace UnityEngine
 			GameObject g = new GameObject(src.name, false);
 			if (parent != null) g.transform.SetParent(parent, false);
 			if (!src.activeSelf) g.SetActive(false);
-			g.tag = src.tag;
 			Transform st = src.transform, dt = g.transform;
 			dt.localPosition = st.localPosition;
 			dt.localScale = st.localScale;

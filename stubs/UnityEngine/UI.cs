@@ -1,27 +1,17 @@
-// Stand-in for Unity's UI (UnityEngine.UI: Image, Text, Button, InputField, ScrollRect), the event system's
+// Stand-in for Unity's UI (UnityEngine.UI: Image, Text, InputField, ScrollRect), the event system's
 // pointer handlers (UnityEngine.EventSystems), UnityEngine.Events and UnityEngine.SceneManagement, with the
 // members the scripts call. The host (player/) raises the pointer events and button clicks.
-using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
+	// スクリプトは using だけ（ボタンの onClick はホストが呼ぶ）
 	public delegate void UnityAction();
-
-	public class UnityEvent
-	{
-		private readonly List<UnityAction> listeners = new List<UnityAction>();
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-	}
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(int index) { Application.LoadLevel(index); }
-	}
+	// スクリプトは using だけ（シーンの読み込みは Application.LoadLevel）
+	public static class SceneManager { }
 }
 
 namespace UnityEngine.EventSystems
@@ -68,12 +58,6 @@ namespace UnityEngine.UI
 	{
 		public string text = "";
 		public TextAnchor alignment;
-	}
-
-	public class Button : Behaviour
-	{
-		public class ButtonClickedEvent : Events.UnityEvent { }
-		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
 	public class InputField : Behaviour

@@ -1,4 +1,3 @@
-
 // ゲーム全体で使うID
 public class GlobalData
 {
