@@ -88,7 +88,7 @@ public class iTween : MonoBehaviour
 		t.args = args;
 		t.time = args.Contains("time") ? ToFloat(args["time"]) : 1f;
 		t.delayLeft = args.Contains("delay") ? ToFloat(args["delay"]) : 0f;
-		t.isLocal = args.Contains("islocal") ? (bool)args["islocal"] : Defaults.isLocal;
+		t.isLocal = Defaults.isLocal;
 		t.easeType = Defaults.easeType;
 		object ease = args["easetype"];
 		if (ease is EaseType et) t.easeType = et;
@@ -247,12 +247,11 @@ public class iTween : MonoBehaviour
 		Destroy(this);
 	}
 
-	// x, y, z があればその軸だけ置き換える
+	// x, y があればその軸だけ置き換える
 	private Vector3 Axes(Vector3 v)
 	{
 		if (args.Contains("x")) v.x = ToFloat(args["x"]);
 		if (args.Contains("y")) v.y = ToFloat(args["y"]);
-		if (args.Contains("z")) v.z = ToFloat(args["z"]);
 		return v;
 	}
 

@@ -150,7 +150,6 @@ namespace UnityEngine
 		}
 		public Transform transform { get { return owner.transform; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public void SendMessage(string methodName) { owner.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }

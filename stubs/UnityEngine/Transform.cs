@@ -90,7 +90,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string path) { return FindChild(path); }
 	}
 
 	public class RectTransform : Transform

@@ -4,7 +4,7 @@ using UnityEngine;
 public class ResourceSprite : MonoBehaviour
 {
 	// 車52「ATE」：どのメンバーも受け取る
-	public const int CAR_52_ATE = 52;
+	public const int CAR_52_ATE = Baggage.ID_OTHER;
 
 	// 〇×エフェクト
 	public Sprite effOK1;

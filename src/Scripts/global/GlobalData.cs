@@ -1,10 +1,10 @@
 // ゲーム全体で使うID
 public class GlobalData
 {
-	// スクープ（Baggage.ID_TREASURE）
-	public const int BAGGAGE_30_ID = 30;
-	// 赤の車（Baggage.ID_MONSTER_FIRE）
-	public const int CAR_50_FIRE = 50;
-	// 青の車（Baggage.ID_MONSTER_WATER）
-	public const int CAR_51_WATER = 51;
+	// スクープ
+	public const int BAGGAGE_30_ID = Baggage.ID_TREASURE;
+	// 赤の車
+	public const int CAR_50_FIRE = Baggage.ID_MONSTER_FIRE;
+	// 青の車
+	public const int CAR_51_WATER = Baggage.ID_MONSTER_WATER;
 }
