@@ -3539,6 +3539,11 @@ public class Area : MonoBehaviour
     //バナーを押した
     public void PushBanner()
     {
+        if (banner.GetMode() == Banner.Mode.none || banner.GetMode() == Banner.Mode.fadeout)
+        {//出ていないバナーは押せない
+            return;
+        }
+
         int id = banner.GetId();
         banner.Fadeout();
 

@@ -119,6 +119,12 @@ public class BannerFeverTests : GameTest
 		Assert.Equal(review, printed.Contains("[open] " + MainManager.STORE_FSJ48_URL));
 		Assert.Equal(review ? 1 : 0, PlayerPrefs.GetInt("isReview"));
 		Assert.Equal(review, area.isReview);
+
+		// テロップ中にもう一度押しても、フィーバーは一度だけ
+		Player.Click("Area.PushBanner", null);
+		Player.Run(300);
+		Assert.Equal(Area.Mode.play, area.GetMode());
+		Assert.InRange(area.feverTime, 1f, 29f);
 	}
 
 	// ワープ：動画のあと30分の放置分が進み、コンボスルーでコンボは残る

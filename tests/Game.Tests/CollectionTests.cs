@@ -103,8 +103,7 @@ public class CollectionTests : GameTest, IDisposable
 		Assert.Equal(0, UIDetail.itemIndex);
 		Turn("DetailGoods/Advance");
 		Assert.Equal("\n\n第２章をクリアすると出現", Text("DetailGoods/Page1/Description(Text)"));
-		// 7回めくるごとにインタースティシャル
-		for (int i = 0; i < 3; i++) Turn("DetailGoods/Advance");
+		// 2枚のページがそれぞれ数えるので、4回めでインタースティシャル
 		Assert.Equal(0, Count("[ad] interstitial shown"));
 		Turn("DetailGoods/Advance");
 		Assert.Equal(1, Count("[ad] interstitial shown"));

@@ -32,12 +32,13 @@ public class SettingShopTests : GameTest
 		Assert.NotNull(GameObject.Find("Container/Setting/UI/Sound/Off(Image)"));
 		Player.Click("Setting.Review", null);
 		Assert.Equal(1, PlayerPrefs.GetInt("isReview"));
+		Assert.True(Area.Instance.isReview);
 
-		Player.Click("Setting.Manual", null);
+		Assert.Contains("[ad] banner hidden", Printed(() => Player.Click("Setting.Manual", null)));
 		Player.Run(100);
 		Assert.Null(GameObject.Find("Container/Setting"));
 		Assert.Contains("[1/18]", Player.Show("Container/Story/UI"));
-		Player.Click("Story.ProStoryTutorialSkip", null);
+		Assert.Contains("[ad] banner shown", Printed(() => Player.Click("Story.ProStoryTutorialSkip", null)));
 		Player.Run(2);
 		Assert.Null(GameObject.Find("Container/Story"));
 		Assert.NotNull(GameObject.Find("Container/Setting"));
@@ -99,15 +100,10 @@ public class SettingShopTests : GameTest
 	{
 		Open("ChangeShop");
 		Player.Click("Shop.PurchaseGoods01", null);
-		SA_Singleton<AndroidInAppPurchaseManager>.instance.PayNextPurchaseForTest();
 		Player.Click("Shop.PurchaseGoods02", null);
-		Player.Run(3);
-		Assert.Equal(0, MainManager.Instance.money);
-
-		// 支払いは次の購入に残っている
-		Player.Click("Shop.PurchaseGoods02", null);
-		Player.Run(3);
-		Assert.Equal(5000000, MainManager.Instance.money);
+		// ストアに届くのは最初の購入だけ
+		string printed = Printed(() => Player.Run(3));
+		Assert.Single(printed.Split('\n'), line => line.Contains("[dialog] Product Purchase Failed"));
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

@@ -546,7 +546,7 @@ public class Collection : MonoBehaviour
 	{
 		SetMode(Mode.detailGoods);
 		cnt++;
-		if(cnt == 14)	// 2枚のページがそれぞれ呼ぶので7回めくりで14
+		if(cnt == 7)
 		{
 			cnt = 0;
 			// 広告表示
@@ -580,7 +580,7 @@ public class Collection : MonoBehaviour
 	{
 		SetMode(Mode.detailMonster);
 		cnt++;
-		if(cnt == 14)	// 2枚のページがそれぞれ呼ぶので7回めくりで14
+		if(cnt == 7)
 		{
 			cnt = 0;
 			// 広告表示

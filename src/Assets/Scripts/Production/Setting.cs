@@ -51,6 +51,8 @@ public class Setting : MonoBehaviour
 	{
 		Application.OpenURL(MainManager.STORE_FSJ48_URL);
 		PlayerPrefs.SetInt("isReview", 1);
+		// 一時停止中のゲームにも伝える
+		Area.Instance.isReview = true;
 	}
 
 	/* ---------------------------------------------------------------------- マニュアル */
@@ -60,5 +62,8 @@ public class Setting : MonoBehaviour
 		mm.StartSettingStory();
 		// 設定画面を隠す
 		gameObject.SetActive(false);
+
+		// バナー広告非表示
+		mm.SetVisibilityAdvertisingBanner(false);
 	}
 }
