@@ -141,6 +141,11 @@ public class GameScreenTests : GameTest
 		Player.Run(2);
 		Assert.Equal(Conveyor.Mode.stop, Walkway.GetMode());
 		Assert.True(GameObject.Find("Container/Game/UI_Back/RemainingMeter/FukidashiStop").activeInHierarchy);
+		// 満杯のゴンドラに落ちたメンバーは置き場へ戻る
+		Baggage late = Walkway.MoveBaggage(1, 1);
+		Walkway.RemoveBaggageAddDropBaggage(late, -240, 0);
+		Assert.False(late.gameObject.activeSelf);
+		Assert.Equal(0, late.toDropAnim);
 		Image back = Field<Image>(Area.Instance, "fukidashiStopBackImage");
 		bool shown = back.enabled;
 		Player.Run(40);

@@ -742,6 +742,11 @@ public class Conveyor : MonoBehaviour, IDragHandler {
                 baggage.GetComponent<BoxCollider>().size = baggage.GetComponent<RectTransform>().sizeDelta * 1.5f;
             }
         }
+        else
+        {
+            // 容器が満杯なら荷物置き場へ戻す
+            DestroyBaggage(baggage);
+        }
 
         SetDropBaggagePosition();
       
