@@ -540,7 +540,7 @@ public class Area : MonoBehaviour
         tutorialFlickBaggage = (PlayerPrefs.GetInt("tutorialFlickBaggage") == TUTORIAL_FLICKBAGGAGE_END) ? TUTORIAL_FLICKBAGGAGE_END : TUTORIAL_FLICKBAGGAGE_NONE;
         tutorialFlick = (PlayerPrefs.GetInt("tutorialFlick") == TUTORIAL_FLICK_END) ? TUTORIAL_FLICK_END : TUTORIAL_FLICK_NONE;
         tutorialCage = (PlayerPrefs.GetInt("tutorialCage") == TUTORIAL_CAGE_END) ? TUTORIAL_CAGE_END : TUTORIAL_CAGE_NONE;
-        tutorialFever = (PlayerPrefs.GetInt("tutorialFever") == TUTORIAL_FEVER_END) ? TUTORIAL_FEVER_END : TUTORIAL_REMODEL_NONE;
+        tutorialFever = (PlayerPrefs.GetInt("tutorialFever") == TUTORIAL_FEVER_END) ? TUTORIAL_FEVER_END : TUTORIAL_FEVER_NONE;
         tutorialRemodel = (PlayerPrefs.GetInt("tutorialRemodel") == TUTORIAL_REMODEL_END) ? TUTORIAL_REMODEL_END : TUTORIAL_REMODEL_NONE;
 
         //広告
@@ -788,7 +788,7 @@ public class Area : MonoBehaviour
                             Baggage bag = conveyor.GetDropList()[i];
                             if (bag != null)
                             {
-                                if (bag.toDropAnim != 2)
+                                if (bag.toDropAnim != Baggage.STATE_DROP)
                                 {
                                     continue;
                                 }
@@ -872,7 +872,7 @@ public class Area : MonoBehaviour
                                         "delay", 0.2f
                                     ));
 
-                                    bag.toDropAnim = 7;
+                                    bag.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_FEVER;
                                 }
                             }
                         }
@@ -980,7 +980,7 @@ public class Area : MonoBehaviour
                             if (lastBaggageFlag)
                             {
                                 int clearItemId = int.Parse(SettingData.chapterDataList[mm.chapter]["clearItemId"].ToString());
-                                tmp = conveyor.MoveBaggage(30, 1, clearItemId);
+                                tmp = conveyor.MoveBaggage(GlobalData.BAGGAGE_30_ID, 1, clearItemId);
                                 endBaggageFlag = true;
                             }
                             else
@@ -994,13 +994,13 @@ public class Area : MonoBehaviour
                                             int tmpSpecialId = GetConditionsSpecialId();
                                             if (tmpSpecialId != -1)
                                             {
-                                                tmp = conveyor.MoveBaggage(30, 1, tmpSpecialId);
+                                                tmp = conveyor.MoveBaggage(GlobalData.BAGGAGE_30_ID, 1, tmpSpecialId);
                                                 itemStageInList[tmpSpecialId] = true;
                                             }
                                             else
                                             {
                                                 tmpSpecialId = GetConditionsOtherSpecialId();
-                                                tmp = conveyor.MoveBaggage(30, 1, tmpSpecialId);
+                                                tmp = conveyor.MoveBaggage(GlobalData.BAGGAGE_30_ID, 1, tmpSpecialId);
                                                 itemStageInList[tmpSpecialId] = true;
                                             }
                                         }
@@ -1015,13 +1015,13 @@ public class Area : MonoBehaviour
                                         int tmpSpecialId = GetConditionsSpecialId();
                                         if (tmpSpecialId != -1)
                                         {
-                                            tmp = conveyor.MoveBaggage(30, 1, tmpSpecialId);
+                                            tmp = conveyor.MoveBaggage(GlobalData.BAGGAGE_30_ID, 1, tmpSpecialId);
                                             itemStageInList[tmpSpecialId] = true;
                                         }
                                         else if (UnityEngine.Random.Range(0, 1000) < specialPer * 10f)
                                         {
                                             tmpSpecialId = GetConditionsOtherSpecialId();
-                                            tmp = conveyor.MoveBaggage(30, 1, tmpSpecialId);
+                                            tmp = conveyor.MoveBaggage(GlobalData.BAGGAGE_30_ID, 1, tmpSpecialId);
                                             itemStageInList[tmpSpecialId] = true;
                                         }
                                         else
@@ -1248,7 +1248,7 @@ public class Area : MonoBehaviour
                             Baggage bag = conveyor.GetDropList()[i];
                             if (bag != null)
                             {
-                                if (bag.toDropAnim != 2)
+                                if (bag.toDropAnim != Baggage.STATE_DROP)
                                 {
                                     continue;
                                 }
@@ -1332,7 +1332,7 @@ public class Area : MonoBehaviour
                                         "delay", 0.2f
                                     ));
 
-                                    bag.toDropAnim = 7;
+                                    bag.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_FEVER;
                                 }
                             }
                         }
@@ -1763,7 +1763,7 @@ public class Area : MonoBehaviour
 
         if (bringBaggage)
         {//掴んでいたら
-            if (bringBaggage.toDropAnim != 1)
+            if (bringBaggage.toDropAnim != Baggage.STATE_MOVE)
             {
                 return;
             }
@@ -1777,7 +1777,7 @@ public class Area : MonoBehaviour
                 setFlag = true;
                 setSymbol = false;
 
-                if (rightCar.GetId() == 52)
+                if (rightCar.GetId() == ResourceSprite.CAR_52_ATE)
                 {//Ateか?
                     checkFlag = !IsSorting(leftCar, bringBaggage);
                 }
@@ -1787,7 +1787,7 @@ public class Area : MonoBehaviour
 
                     if (!checkFlag)
                     {//不正解
-                        if (leftCar.GetId() != 52)
+                        if (leftCar.GetId() != ResourceSprite.CAR_52_ATE)
                         {//もし右がATEで左がATEじゃなかったら逆を見る
                             if (!IsSorting(leftCar, bringBaggage))
                             {
@@ -1803,7 +1803,7 @@ public class Area : MonoBehaviour
                 setFlag = true;
                 setSymbol = true;
 
-                if (leftCar.GetId() == 52)
+                if (leftCar.GetId() == ResourceSprite.CAR_52_ATE)
                 {//Ateか?
                     checkFlag = !IsSorting(rightCar, bringBaggage);
                 }
@@ -1813,7 +1813,7 @@ public class Area : MonoBehaviour
 
                     if (!checkFlag)
                     {///不正解
-                        if (rightCar.GetId() != 52)
+                        if (rightCar.GetId() != ResourceSprite.CAR_52_ATE)
                         {//もし左がATEで右がATEじゃなかったら逆を見る
                             if (!IsSorting(rightCar, bringBaggage))
                             {
@@ -1933,7 +1933,7 @@ public class Area : MonoBehaviour
                     "delay", 0.2f
                 ));
 
-                bringBaggage.toDropAnim = 5;
+                bringBaggage.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_MOVE;
                 if (bringBaggage.fever)
                 {
                     bringBaggage.fever = false;
@@ -1965,7 +1965,7 @@ public class Area : MonoBehaviour
                         if (hit.collider.name.IndexOf("Baggage") != -1)
                         {
                             Baggage bag = hit.collider.GetComponent<Baggage>();
-                            if (bag.toDropAnim != 2)
+                            if (bag.toDropAnim != Baggage.STATE_DROP)
                             {
                                 return;
                             }
@@ -2072,7 +2072,7 @@ public class Area : MonoBehaviour
                                     "oncompleteparams", bag.gameObject
                                 ));
 
-                                bag.toDropAnim = 6;
+                                bag.toDropAnim = Baggage.STATE_TO_LEAVE_FROM_DROP;
                                 SoundManager.Instance.PlaySE(SoundManager.se.SE_EXTRACT);
                             }
                         }
@@ -2403,7 +2403,7 @@ public class Area : MonoBehaviour
     public void SetBaggageDataList()
     {
         int id = 0;
-        int color = (UnityEngine.Random.Range(0, 2) == 0) ? 1 : 2;
+        int color = (UnityEngine.Random.Range(0, 2) == 0) ? Baggage.COLOR_RED : Baggage.COLOR_BLUE;
 
         if (separateId == SEPARATE_NORMAL_ID)
         {
@@ -2411,8 +2411,7 @@ public class Area : MonoBehaviour
             List<int> keyList = new List<int>(SettingData.chapterBaggageIdList[mm.chapter].Keys);
             List<Hashtable> valueList = new List<Hashtable>(SettingData.chapterBaggageIdList[mm.chapter].Values);
 
-            int clearItemId = 30;
-            int clearItemIndex = keyList.FindIndex((s => s == clearItemId));
+            int clearItemIndex = keyList.FindIndex((s => s == GlobalData.BAGGAGE_30_ID));
             if (clearItemIndex != -1)
             {
                 keyList.RemoveAt(clearItemIndex);
@@ -2450,8 +2449,7 @@ public class Area : MonoBehaviour
             List<int> keyList = new List<int>(SettingData.chapterBaggageIdList[mm.chapter].Keys);
             List<Hashtable> valueList = new List<Hashtable>(SettingData.chapterBaggageIdList[mm.chapter].Values);
 
-            int clearItemId = 30;
-            int clearItemIndex = keyList.FindIndex((s => s == clearItemId));
+            int clearItemIndex = keyList.FindIndex((s => s == GlobalData.BAGGAGE_30_ID));
             if (clearItemIndex != -1)
             {
                 keyList.RemoveAt(clearItemIndex);
@@ -2466,7 +2464,7 @@ public class Area : MonoBehaviour
             }
 
             int outCarColor;
-            if (leftCar.GetId() == 52)
+            if (leftCar.GetId() == ResourceSprite.CAR_52_ATE)
             {
                 keyList.Add(rightCar.GetId());
                 outCarColor = rightCar.GetColor();
@@ -2639,7 +2637,7 @@ public class Area : MonoBehaviour
             List<Hashtable> valueList = new List<Hashtable>(SettingData.chapterBaggageIdList[mm.chapter].Values);
 
             //除外リスト-----
-            int deleteIndex = keyList.FindIndex((s => s == 30));
+            int deleteIndex = keyList.FindIndex((s => s == GlobalData.BAGGAGE_30_ID));
             if (deleteIndex != -1)
             {
                 keyList.RemoveAt(deleteIndex);
@@ -2660,16 +2658,16 @@ public class Area : MonoBehaviour
                 randomId = UnityEngine.Random.Range(0, keyList.Count);
 
 
-                int color = (UnityEngine.Random.Range(0, 2) == 0) ? 1 : 2;
+                int color = (UnityEngine.Random.Range(0, 2) == 0) ? Baggage.COLOR_RED : Baggage.COLOR_BLUE;
 
                 if (UnityEngine.Random.Range(0, 2) == 0)
                 {
                     leftCar.Set(keyList[randomId], color);
-                    rightCar.Set(52, 0);
+                    rightCar.Set(ResourceSprite.CAR_52_ATE, Baggage.COLOR_BLACK);
                 }
                 else
                 {
-                    leftCar.Set(52, 0);
+                    leftCar.Set(ResourceSprite.CAR_52_ATE, Baggage.COLOR_BLACK);
                     rightCar.Set(keyList[randomId], color);
                 }
 
@@ -2679,13 +2677,13 @@ public class Area : MonoBehaviour
             {
                 randomId = UnityEngine.Random.Range(0, keyList.Count);
 
-                leftCar.Set(keyList[randomId], 0);
+                leftCar.Set(keyList[randomId], Baggage.COLOR_BLACK);
 
                 keyList.RemoveAt(randomId);
 
                 randomId = UnityEngine.Random.Range(0, keyList.Count);
 
-                rightCar.Set(keyList[randomId], 0);
+                rightCar.Set(keyList[randomId], Baggage.COLOR_BLACK);
 
                 keyList.RemoveAt(randomId);
 
@@ -2694,8 +2692,8 @@ public class Area : MonoBehaviour
         }
         else
         {
-            leftCar.Set(GlobalData.CAR_50_FIRE, 0);
-            rightCar.Set(GlobalData.CAR_51_WATER, 0);
+            leftCar.Set(GlobalData.CAR_50_FIRE, Baggage.COLOR_BLACK);
+            rightCar.Set(GlobalData.CAR_51_WATER, Baggage.COLOR_BLACK);
 
             separateId = SEPARATE_NORMAL_ID;
         }
@@ -2715,14 +2713,14 @@ public class Area : MonoBehaviour
         }
         else
         {
-            leftCar.Set(GlobalData.CAR_50_FIRE, 0);
-            rightCar.Set(GlobalData.CAR_51_WATER, 0);
+            leftCar.Set(GlobalData.CAR_50_FIRE, Baggage.COLOR_BLACK);
+            rightCar.Set(GlobalData.CAR_51_WATER, Baggage.COLOR_BLACK);
         }
     }
 
     private void SetFeverSpeed()
     {
-        feverSpeed = 0.5f;
+        feverSpeed = SettingData.FEVER_SPEED_LOW;
 
         List<float> keyList = new List<float>(SettingData.chapterFeverSpeedList[mm.chapter].Keys);
         List<int> valueList = new List<int>(SettingData.chapterFeverSpeedList[mm.chapter].Values);
@@ -2745,15 +2743,15 @@ public class Area : MonoBehaviour
             }
         }
 
-        if (feverSpeed == 0.9f)
+        if (feverSpeed == SettingData.FEVER_SPEED_HIGH)
         {
             feverSpecialLastTime = 0.3f;
         }
-        else if (feverSpeed == 0.75f)
+        else if (feverSpeed == SettingData.FEVER_SPEED_MIDDLE)
         {
             feverSpecialLastTime = 0.4f;
         }
-        else if (feverSpeed == 0.5f)
+        else if (feverSpeed == SettingData.FEVER_SPEED_LOW)
         {
             feverSpecialLastTime = 0.5f;
         }
@@ -2770,7 +2768,7 @@ public class Area : MonoBehaviour
 
         //広告チェック用lotteryAdverの
         bool networkCheck = false;
-        if (mm.movieState == 1)
+        if (mm.movieState == MainManager.MOVIE_STATE_LOADED)
         {//広告表示可能か?
             if  (Application.internetReachability != NetworkReachability.NotReachable)
             {//ネットに繋がってるか？
@@ -2881,7 +2879,7 @@ public class Area : MonoBehaviour
 
                 bannerNoPushStartTime = now;
                 lotterySaleRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(1);
+                banner.SetId(Banner.BANNER_1);
                 banner.Fadein();
 
                 S_Lottery();
@@ -2892,7 +2890,7 @@ public class Area : MonoBehaviour
 
                 bannerNoPushStartTime = now;
                 lotterySaleLeaderRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(2);
+                banner.SetId(Banner.BANNER_2);
                 banner.Fadein();
 
                 S_Lottery();
@@ -2903,7 +2901,7 @@ public class Area : MonoBehaviour
 
                 bannerNoPushStartTime = now;
                 lotteryReviewRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(3);
+                banner.SetId(Banner.BANNER_3);
                 banner.Fadein();
 
                 S_Lottery();
@@ -2914,7 +2912,7 @@ public class Area : MonoBehaviour
 
                 bannerNoPushStartTime = now;
                 lotteryAdverRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(4);
+                banner.SetId(Banner.BANNER_4);
                 banner.Fadein();
 
                 S_Lottery();
@@ -2925,7 +2923,7 @@ public class Area : MonoBehaviour
 
                 bannerNoPushStartTime = now;
                 lotteryWarpRestInMinuteTime = LOTTY_ALL_IN_MINUTE_TIME;
-                banner.SetId(5);
+                banner.SetId(Banner.BANNER_5);
                 banner.Fadein();
 
                 S_Lottery();
@@ -3103,9 +3101,9 @@ public class Area : MonoBehaviour
 
         mm.money += money;
 
-        if (mm.money > 999999999)
+        if (mm.money > MainManager.MAX_MONEY)
         {
-            mm.money = 999999999;
+            mm.money = MainManager.MAX_MONEY;
         }
     }
 
@@ -3581,11 +3579,11 @@ public class Area : MonoBehaviour
 
     public void FeverStart()
     {
-        if(mm.returnLeader == 1)
+        if(mm.returnLeader == MainManager.RETURN_LEADER_REVIEW)
         {
             feverReadyTime = FEVER_REVIEW_MAX_TIME;
         }
-        else if(mm.returnLeader == 2)
+        else if(mm.returnLeader == MainManager.RETURN_LEADER_MOVIE)
         {
             feverReadyTime = FEVER_MOVIE_MAX_TIME;
         }
@@ -3593,7 +3591,7 @@ public class Area : MonoBehaviour
         {
             feverReadyTime = FEVER_NORMAL_MAX_TIME;
         }
-        mm.returnLeader = 0;
+        mm.returnLeader = MainManager.RETURN_LEADER_NONE;
 
         feverReadyFlag = true;
 

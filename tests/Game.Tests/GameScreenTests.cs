@@ -145,7 +145,7 @@ public class GameScreenTests : GameTest
 		Baggage late = Walkway.MoveBaggage(1, 1);
 		Walkway.RemoveBaggageAddDropBaggage(late, -240, 0);
 		Assert.False(late.gameObject.activeSelf);
-		Assert.Equal(0, late.toDropAnim);
+		Assert.Equal(Baggage.STATE_NONE, late.toDropAnim);
 		Image back = Field<Image>(Area.Instance, "fukidashiStopBackImage");
 		bool shown = back.enabled;
 		Player.Run(40);

@@ -46,7 +46,7 @@ public class WalkwayTests : GameTest
 		while (member.transform.parent.name == "Conveyor") Player.Run(1);
 		Player.Run(30);
 		Assert.Equal("Drop", member.transform.parent.name);
-		Assert.Equal(2, member.toDropAnim);
+		Assert.Equal(Baggage.STATE_DROP, member.toDropAnim);
 		Assert.Contains(member.GetId().ToString().PadLeft(2, '0') + "00" + member.GetColor(), PlayerPrefs.GetString("dropList"));
 		Assert.Empty(PlayerLoop.exceptions);
 	}

@@ -147,7 +147,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
                     int id = int.Parse(temp.Substring(0, 2));
                     int ids = int.Parse(temp.Substring(2, 2));
                     int color = int.Parse(temp.Substring(4, 1));
-                    if (id == 30)
+                    if (id == GlobalData.BAGGAGE_30_ID)
                     {
 						area.itemStageInList[ids] = true;
                     }
@@ -570,15 +570,15 @@ public class Conveyor : MonoBehaviour, IDragHandler {
                     pos = new Vector3(((dif - 3) * 42 - 21) * (1f + 0.018f * h), -510 - 34 * h);
                     scale = Vector3.one * (0.22f + 0.005f * h) * 1.5f;
                 }
-                if (baggage.toDropAnim == 2)
+                if (baggage.toDropAnim == Baggage.STATE_DROP)
                 {
                     baggage.transform.localPosition = pos;
                     baggage.transform.localScale = scale;
                     baggage.transform.SetSiblingIndex(dif + num * h);
                 }
-                else if (baggage.toDropAnim == 3)
+                else if (baggage.toDropAnim == Baggage.STATE_TO_DROP_1)
                 {
-                    baggage.toDropAnim = 4;
+                    baggage.toDropAnim = Baggage.STATE_TO_DROP_2;
 			        iTween.MoveTo(baggage.gameObject, iTween.Hash(
 				        "position", pos,
 				        "time", 0.2f,
@@ -591,7 +591,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
                     iTween.ScaleTo(baggage.gameObject, iTween.Hash("scale", scale, "time", 0.1f, "delay", 0.3f, "oncomplete", "OnCompleteAnim", "oncompletetarget", gameObject, "oncompleteparams", baggage.gameObject));
                     temp.Add(baggage);
                 }
-                else if (baggage.toDropAnim == 4)
+                else if (baggage.toDropAnim == Baggage.STATE_TO_DROP_2)
                 {
                     temp.Add(baggage);
                 }
@@ -605,7 +605,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
     private void OnCompleteAnim(GameObject obj)
     {
         Baggage baggage = obj.GetComponent<Baggage>();
-        baggage.toDropAnim = 2;
+        baggage.toDropAnim = Baggage.STATE_DROP;
         
         SetDropBaggagePosition();
     }
@@ -636,7 +636,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
             baggageClone.transform.SetParent(transform);
             baggageClone.gameObject.SetActive(false);
 
-            baggageClone.toDropAnim = 0;
+            baggageClone.toDropAnim = Baggage.STATE_NONE;
 
             baggageList.Add(baggageClone);
         }
@@ -648,7 +648,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
         Baggage baggage = null;
         for (int i = 0; i < baggageList.Count; i++)
         {
-            if (baggageList[i].toDropAnim == 0)
+            if (baggageList[i].toDropAnim == Baggage.STATE_NONE)
             {
                 baggage = baggageList[i];
                 break;
@@ -658,7 +658,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
         baggage.transform.SetParent(transform);
         baggage.gameObject.SetActive(true);
         baggage.Set(id, color);
-        if (id == 30)
+        if (id == GlobalData.BAGGAGE_30_ID)
         {
             baggage.SetSpecial(ids);
         }
@@ -676,7 +676,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
         baggage.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         baggage.GetComponent<BoxCollider>().size = new Vector3(5, 4);
 
-        baggage.toDropAnim = 1;
+        baggage.toDropAnim = Baggage.STATE_MOVE;
         baggageMoveList.Add(baggage);
         return baggage;
     }
@@ -694,7 +694,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
         baggage.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
         baggage.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         baggage.gameObject.SetActive(false);
-        baggage.toDropAnim = 0;
+        baggage.toDropAnim = Baggage.STATE_NONE;
         area.sFlag = true;
     }
     // 容器に荷物を追加
@@ -702,7 +702,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
     {
         baggageMoveList.Remove(baggage);
         dropBaggageList[place] = baggage;
-        dropBaggageList[place].toDropAnim = 2;
+        dropBaggageList[place].toDropAnim = Baggage.STATE_DROP;
         dropCount++;
         baggage.transform.SetParent(area.transform.parent.FindChild("UI_Move/Drop"));
         if (!baggage.GetComponent<Image>().enabled)
@@ -729,7 +729,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
         {
             int place = list[Random.Range(0, list.Count)];
             dropBaggageList[place] = baggage;
-            dropBaggageList[place].toDropAnim = 3;
+            dropBaggageList[place].toDropAnim = Baggage.STATE_TO_DROP_1;
             dropCount++;
             baggage.transform.SetParent(area.transform.parent.FindChild("UI_Move/Drop"));
             baggage.transform.localPosition = new Vector3(0, posY);

@@ -145,41 +145,41 @@ public class SettingData {
 			{
 				0,
 				new Dictionary<float, int>(){
-					{0.5f,100},
-					{0.75f,0},
-					{0.9f,0}
+					{FEVER_SPEED_LOW,100},
+					{FEVER_SPEED_MIDDLE,0},
+					{FEVER_SPEED_HIGH,0}
 				}
 			},
 			{
 				1,
 				new Dictionary<float, int>(){
-					{0.5f,80},
-					{0.75f,20},
-					{0.9f,0}
+					{FEVER_SPEED_LOW,80},
+					{FEVER_SPEED_MIDDLE,20},
+					{FEVER_SPEED_HIGH,0}
 				}
 			},
 			{
 				2,
 				new Dictionary<float, int>(){
-					{0.5f,60},
-					{0.75f,40},
-					{0.9f,0}
+					{FEVER_SPEED_LOW,60},
+					{FEVER_SPEED_MIDDLE,40},
+					{FEVER_SPEED_HIGH,0}
 				}
 			},
 			{
 				3,
 				new Dictionary<float, int>(){
-					{0.5f,40},
-					{0.75f,50},
-					{0.9f,10}
+					{FEVER_SPEED_LOW,40},
+					{FEVER_SPEED_MIDDLE,50},
+					{FEVER_SPEED_HIGH,10}
 				}
 			},
 			{
 				4,
 				new Dictionary<float, int>(){
-					{0.5f,10},
-					{0.75f,60},
-					{0.9f,30}
+					{FEVER_SPEED_LOW,10},
+					{FEVER_SPEED_MIDDLE,60},
+					{FEVER_SPEED_HIGH,30}
 				}
 			}
 		};
