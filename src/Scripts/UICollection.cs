@@ -101,7 +101,7 @@ public class UICollection : MonoBehaviour,  IPointerDownHandler, IPointerUpHandl
 		else
 		if(gameObject.name == "Delete"){
 			if(pushFlag){
-				mm.ShowAdvertisingInterstitial(8);
+				mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION);
 				SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 			}
 		}

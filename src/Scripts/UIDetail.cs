@@ -177,7 +177,7 @@ public class UIDetail : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler, 
 							area.AppearDetail();
 						}
 						else{
-							mm.ShowAdvertisingInterstitial(1);
+							mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_GAME_DETAIL);
 							SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 						}
 					}
@@ -188,14 +188,14 @@ public class UIDetail : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler, 
 					if(collection.GetMode() == Collection.Mode.detailGoods){
 						if(pushFlag){
 							collection.transform.FindChild("UI/DetailGoods").gameObject.SetActive(false);
-							mm.ShowAdvertisingInterstitial(2);
+							mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL);
 							SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 						}
 					}
 					else if(collection.GetMode() == Collection.Mode.detailMonster){
 						if(pushFlag){
 							collection.transform.FindChild("UI/DetailMonster").gameObject.SetActive(false);
-							mm.ShowAdvertisingInterstitial(2);
+							mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL);
 							SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
 						}
 					}
@@ -318,8 +318,8 @@ public class UIDetail : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler, 
 			PlayerPrefs.SetInt("shareNum", PlayerPrefs.GetInt("shareNum") + 1);
 			PlayerPrefs.SetString("shareDate", System.DateTime.Now.ToString());
 			if(mm.GetMode() == MainManager.Mode.game){
-				if(area && area.postingShare == 1){
-					area.postingShare = 2;
+				if(area && area.postingShare == Area.POSTING_SHARE_POSSIBLE){
+					area.postingShare = Area.POSTING_SHARE_BANNER;
 					PlayerPrefs.SetInt("postingShare", area.postingShare);
 				}
 			}

@@ -128,7 +128,7 @@ public class Collection : MonoBehaviour
 		int complete = Mathf.FloorToInt((1.0f * total / SettingData.collectionGoodsList.Length) * 100);
 		goodsComplete.transform.FindChild("Num(Text)").GetComponent<Text>().text = complete.ToString();
 
-		for(int i = 0;i <= 4;i++)
+		for(int i = 0;i <= MainManager.MAX_CHAPTER;i++)
 		{
 			bool flag_pro = (PlayerPrefs.GetInt("proStory" + i) > 0);
 			bool flag_epi = (PlayerPrefs.GetInt("epiStory" + i) > 0);
@@ -550,7 +550,7 @@ public class Collection : MonoBehaviour
 		{
 			cnt = 0;
 			// 広告表示
-			mm.ShowAdvertisingInterstitial(9);	// 9:ギャラリー
+			mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL_MOVE);	// 9:ギャラリー
 		}
 	}
 
@@ -584,7 +584,7 @@ public class Collection : MonoBehaviour
 		{
 			cnt = 0;
 			// 広告表示
-			mm.ShowAdvertisingInterstitial(9);	// 9:ギャラリー
+			mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_DETAIL_MOVE);	// 9:ギャラリー
 		}
 	}
 

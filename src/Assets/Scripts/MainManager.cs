@@ -296,7 +296,7 @@ public class MainManager : MonoBehaviour {
 		// 課金の初期化
 		GameBillingManager.init ();
 		// アクセス回数のカウントアップ
-		string url = "http://data.example/fsj48/fsj48_main.cgi?chapter=" + chapter + "?OS=" + SystemInfo.operatingSystem.Replace(" ", "*") + "?device=" + SystemInfo.deviceModel.Replace(" ", "*");
+		string url = MAIN_DATA_URL + "?chapter=" + chapter + "?OS=" + SystemInfo.operatingSystem.Replace(" ", "*") + "?device=" + SystemInfo.deviceModel.Replace(" ", "*");
 		www = new WWW(url);
 
 		// 指定端末に広告掲載
@@ -739,7 +739,7 @@ public class MainManager : MonoBehaviour {
 		MainDestroy(story);
 		
 		// 最後の章か
-		if (chapter == 4) {
+		if (chapter == MAX_CHAPTER) {
 			chapter = 0;
 			round++;
 			PlayerPrefs.SetInt("round", round);
@@ -933,7 +933,7 @@ public class MainManager : MonoBehaviour {
 		PlayerPrefs.SetInt("cageLevel", 0);
 		PlayerPrefs.SetInt("lastBaggage", 0);
 		PlayerPrefs.SetString("dropList", "");
-		for (int i = 0; i <= 4; i++) {
+		for (int i = 0; i <= MAX_CHAPTER; i++) {
 			PlayerPrefs.SetInt("proStory" + i, 0);
 			PlayerPrefs.SetInt("game" + i, 0);
 			PlayerPrefs.SetInt("epiStory" + i, 0);

@@ -492,7 +492,7 @@ public class Story : MonoBehaviour
 		else if (epilogue) {
 			scenarioList = scenarioEpilogueList[chapter];
 			// ストーリー最後
-			if (mm.round == 0 && chapter == 4) {
+			if (mm.round == 0 && chapter == MainManager.MAX_CHAPTER) {
 				scenarioList.InsertRange(scenarioList.Count - 1, scenarioLastList);
 			}
 		}
@@ -808,7 +808,7 @@ public class Story : MonoBehaviour
 									shareBack.transform.FindChild("Black(Image)").gameObject.SetActive(true);
 									shareBack.transform.FindChild("White(Image)").gameObject.SetActive(true);
 								}
-								if (s == 4.ToString()) {
+								if (s == MainManager.MAX_CHAPTER.ToString()) {
 									shareBack.transform.FindChild("Continue(Text)").GetComponent<Text>().text = "完";
 								}
 								else {
@@ -1035,7 +1035,7 @@ public class Story : MonoBehaviour
 			}
 			else if (mm.GetMode() == MainManager.Mode.collection) {
 				if (!epilogue) {
-					mm.ShowAdvertisingInterstitial(4);
+					mm.ShowAdvertisingInterstitial(MainManager.INTERSTITIAL_PLACE_COLLECTION_STORY);
 					mm.SetVisibilityAdvertisingBanner(true);
 				}
 			}
@@ -1089,7 +1089,7 @@ public class Story : MonoBehaviour
 				}
 			}
 			// ストーリー５章の終わりの評価依頼
-			else if (mm.chapter == 4) {
+			else if (mm.chapter == MainManager.MAX_CHAPTER) {
 				if (reviewFlag) {
 					epiMove = EPI_MOVE_NEXT;
 					NextPage();
