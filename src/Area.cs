@@ -1390,7 +1390,7 @@ public class Area : MonoBehaviour
     private void SetText()
     {
         //meterbar
-        meterBarOnImage.fillAmount = (float)(conveyor.GetMeter() / goalMeter);
+        meterBarOnImage.fillAmount = conveyor.GetMeter() / goalMeter;
 
         powerMotorLevelUpImage.enabled = buyMotorLevelFlag;
         powerOilLevelUpImage.enabled = buyOilLevelFlag;

@@ -632,7 +632,7 @@ public class Collection : MonoBehaviour
 
 		Transform chapterPanel = transform.FindChild("UI/Story/Content/Chapter_"+chapter+"/Chapter_"+(epi?"epi":"pro")+"_story");
 		chapterPanel.localScale = Vector3.one;
-		(chapterPanel.GetComponent<TweenScale>() as Behaviour).enabled = false;
+		chapterPanel.GetComponent<TweenScale>().enabled = false;
 
 		gameObject.SetActive(false);
 

@@ -113,7 +113,7 @@ public class Baggage : MonoBehaviour
         // ここでid別の画像設定処理
         Sprite img = null;
         Sprite spotlight = null;
-        switch( (int)id )
+        switch( id )
         {
             // 赤スポットライトOK
             case ID_MONSTER_0:
@@ -142,12 +142,12 @@ public class Baggage : MonoBehaviour
             case ID_MONSTER_23:
                 if (color == COLOR_RED)
                 {
-                    img = rs.monsterFireList[(int)id];    // 400x400想定
+                    img = rs.monsterFireList[id];    // 400x400想定
                     spotlight = rs.spotlightRed;
                 }
                 else if (color == COLOR_BLUE)
                 {
-                    img = rs.monsterWaterList[(int)id];   // 400x400想定
+                    img = rs.monsterWaterList[id];   // 400x400想定
                     spotlight = rs.spotlightBlue;
                 }
                 break;

@@ -30,7 +30,7 @@ public class Car : MonoBehaviour
         float scale2 = 1f;
         Vector3 pos2 = Vector3.zero;
         bool isSignBack = false;
-        switch( (int)id )
+        switch( id )
         {
             case Baggage.ID_MONSTER_0:
             case Baggage.ID_MONSTER_1:
@@ -58,13 +58,13 @@ public class Car : MonoBehaviour
             case Baggage.ID_MONSTER_23:
                 if (color == Baggage.COLOR_BLACK)
                 {
-                    img = ResourceSprite.Instance.monsterCharaList[(int)id];
+                    img = ResourceSprite.Instance.monsterCharaList[id];
                     scale = 1.2f;
                     pos = new Vector3(0, 10f);
                 }
                 else if( color == Baggage.COLOR_RED )
                 {
-                    img = ResourceSprite.Instance.monsterFireList[(int)id];    // 400x400想定
+                    img = ResourceSprite.Instance.monsterFireList[id];    // 400x400想定
                     scale = 0.66f;
                     pos = new Vector3( 0, 5f );
                     img2 = ResourceSprite.Instance.spotlightRed;
@@ -73,7 +73,7 @@ public class Car : MonoBehaviour
                 }
                 else if( color == Baggage.COLOR_BLUE )
                 {
-                    img = ResourceSprite.Instance.monsterWaterList[(int)id];   // 400x400想定
+                    img = ResourceSprite.Instance.monsterWaterList[id];   // 400x400想定
                     scale = 0.66f;
                     pos = new Vector3(0, 5f);
                     img2 = ResourceSprite.Instance.spotlightBlue;

@@ -667,8 +667,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
             baggage.ResetSpecial();
         }
         baggage.transform.localPosition = new Vector3(0, 1000);
-        double z = dMeter + 0.09f;
-        baggage.SetDistance((float)z);
+        baggage.SetDistance((float)(dMeter + 0.09f));
 
         baggage.GetComponent<SpriteRenderer>().enabled = true;
         baggage.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
