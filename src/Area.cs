@@ -1467,11 +1467,11 @@ public class Area : MonoBehaviour
         setFlag = false;
 
         bool isMax = (conveyor.GetSpeed() == conveyor.GetSpeedMax());
-        string numStr3 = Mathf.Max(0, Mathf.Floor(conveyor.GetSpeed() * 100)).ToString().PadLeft(3, '0');
+        string speedStr = Mathf.Max(0, Mathf.Floor(conveyor.GetSpeed() * 100)).ToString().PadLeft(3, '0');
 
         for (int i = 0; i < 3; i++)
         {
-            string num = numStr3.Substring(i, 1);
+            string num = speedStr.Substring(i, 1);
             if (num != "0")
             {
                 setFlag = true;
@@ -1498,13 +1498,13 @@ public class Area : MonoBehaviour
         //tower
         setFlag = false;
 
-        float meter2 = Mathf.Max(0, nextBaggageMeter - conveyor.GetMeter());
-        meter2 = Mathf.Floor(meter2 * 1000);
-        string numStr2 = meter2.ToString().PadLeft(4, '0');
+        float nextMeter = Mathf.Max(0, nextBaggageMeter - conveyor.GetMeter());
+        nextMeter = Mathf.Floor(nextMeter * 1000);
+        string nextMeterStr = nextMeter.ToString().PadLeft(4, '0');
 
         for (int i = 0; i < 4; i++)
         {
-            string num = numStr2.Substring(i, 1);
+            string num = nextMeterStr.Substring(i, 1);
             if (num != "0")
             {
                 setFlag = true;
@@ -1528,7 +1528,7 @@ public class Area : MonoBehaviour
             }
         }
 
-        nextMeterCommaObjList[0].SetActive((meter2 >= 1000));
+        nextMeterCommaObjList[0].SetActive((nextMeter >= 1000));
 
         if (endBaggageFlag)
         {
@@ -3737,7 +3737,7 @@ public class Area : MonoBehaviour
             adTime = 0;
         }
 
-        bool itemCon200 = mm.isCombothrough;
+        bool comboThrough = mm.isCombothrough;
         mm.isCombothrough = false;
         if (mm.returnMovieWarp)
         {
@@ -3867,7 +3867,7 @@ public class Area : MonoBehaviour
                                 //ここでクリアコンボチェック
                                 if (combo != 0)
                                 {
-                                    if (itemCon200 == false)
+                                    if (comboThrough == false)
                                     {
                                         combo = 0;
                                         PlayerPrefs.SetInt("combo", 0);

@@ -332,8 +332,8 @@ public class UIDetail : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler, 
 			else if(socialType == SOCIAL_TYPE_LINE){
 				SocialConnector.Share (text, textureUrl, SocialConnector.ServiceType.Line);
 			}
-			string url2 = "http://stats.example/game/social.cgi?type=" + wwwText;
-			mm.www = new WWW(url2);
+			string url = "http://stats.example/game/social.cgi?type=" + wwwText;
+			mm.www = new WWW(url);
 		}
 		catch{
 		}
@@ -360,8 +360,8 @@ public class UIDetail : MonoBehaviour,  IPointerDownHandler, IPointerUpHandler, 
 			else if(socialType == SOCIAL_TYPE_LINE){
 				SocialConnector.Share (text, textureUrl, SocialConnector.ServiceType.Line);
 			}
-			string url2 = "http://stats.example/game/social.cgi?type=" + wwwText;
-			mm.www = new WWW(url2);
+			string url = "http://stats.example/game/social.cgi?type=" + wwwText;
+			mm.www = new WWW(url);
 		}
 		catch{
 		}

@@ -217,8 +217,8 @@ public class Collection : MonoBehaviour
 					go.transform.FindChild("Num" + j + "(Image)").GetComponent<Image>().sprite = rs.numList[int.Parse(sno.Substring(j, 1))];
 				}
 				
-				Sprite five = rs.monsterFireList[mi];
-				go.transform.FindChild("Item(Image)").GetComponent<Image>().sprite = five;
+				Sprite sprite = rs.monsterFireList[mi];
+				go.transform.FindChild("Item(Image)").GetComponent<Image>().sprite = sprite;
 				go.transform.FindChild("Item(Image)").GetComponent<Image>().SetNativeSize();
 				go.transform.FindChild("Item(Image)").transform.localScale = Vector2.one;
 
@@ -695,12 +695,12 @@ public class Collection : MonoBehaviour
 		UIDetail.itemIndex = id;
 		int num = 0;
 		Hashtable ht;
-		Sprite five;
+		Sprite sprite;
 		bool isFound = true;
 		if (isMonsterFire)
 		{
 			ht = SettingData.collectionMonsterList[id];
-			five = rs.monsterFireList[id];
+			sprite = rs.monsterFireList[id];
 			num = PlayerPrefs.GetInt("monsterFireSubjugation" + id);
 			page.transform.FindChild("Attribute/Attribute(Image)").GetComponent<Image>().sprite = rs.collection_water;
 			page.transform.FindChild("Attribute").gameObject.SetActive(true);
@@ -708,7 +708,7 @@ public class Collection : MonoBehaviour
 		else
 		{
 			ht = SettingData.collectionMonsterList[id];
-			five = rs.monsterWaterList[id];
+			sprite = rs.monsterWaterList[id];
 			num = PlayerPrefs.GetInt("monsterWaterSubjugation" + id);
 			page.transform.FindChild("Attribute/Attribute(Image)").GetComponent<Image>().sprite = rs.collection_fire;
 			page.transform.FindChild("Attribute").gameObject.SetActive(true);
@@ -738,7 +738,7 @@ public class Collection : MonoBehaviour
 			page.transform.FindChild("Name(Text)").GetComponent<Text>().text = ht["name"].ToString();
 			page.transform.FindChild("Name2(Text)").GetComponent<Text>().text = ht["name2"].ToString();
 
-			page.transform.FindChild("Item(Image)").GetComponent<Image>().sprite = five;
+			page.transform.FindChild("Item(Image)").GetComponent<Image>().sprite = sprite;
 			page.transform.FindChild("Item(Image)").GetComponent<Image>().SetNativeSize();
 			page.transform.FindChild("Item(Image)").localScale = Vector2.one * 1.8f;
 
@@ -782,17 +782,17 @@ public class Collection : MonoBehaviour
 		for (int i = 0; i < monsterList.Count; i++)
 		{
 			int mi = monsterList[i];
-			Sprite five;
+			Sprite sprite;
 			if (isMonsterFire)
 			{
-				five = rs.monsterFireList[mi];
+				sprite = rs.monsterFireList[mi];
 			}
 			else
 			{
-				five = rs.monsterWaterList[mi];
+				sprite = rs.monsterWaterList[mi];
 			}
 			GameObject content = monster.transform.FindChild("Content/No" + i).gameObject;
-			content.transform.FindChild("Item(Image)").GetComponent<Image>().sprite = five;
+			content.transform.FindChild("Item(Image)").GetComponent<Image>().sprite = sprite;
 			content.transform.FindChild("Item(Image)").GetComponent<Image>().SetNativeSize();
 		}
 	}

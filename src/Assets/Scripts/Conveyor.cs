@@ -145,13 +145,13 @@ public class Conveyor : MonoBehaviour, IDragHandler {
                 {
                     Baggage baggage;
                     int id = int.Parse(temp.Substring(0, 2));
-                    int ids = int.Parse(temp.Substring(2, 2));
+                    int specialId = int.Parse(temp.Substring(2, 2));
                     int color = int.Parse(temp.Substring(4, 1));
                     if (id == GlobalData.BAGGAGE_30_ID)
                     {
-						area.itemStageInList[ids] = true;
+						area.itemStageInList[specialId] = true;
                     }
-                    baggage = MoveBaggage(id, color, ids);
+                    baggage = MoveBaggage(id, color, specialId);
 					RemoveBaggageAddDropBaggageInit(baggage, i);
                 }
             }
@@ -643,7 +643,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
     }
     // 荷物を出す
     // ---------
-    public Baggage MoveBaggage(int id, int color, int ids = -1)
+    public Baggage MoveBaggage(int id, int color, int specialId = -1)
     {
         Baggage baggage = null;
         for (int i = 0; i < baggageList.Count; i++)
@@ -660,7 +660,7 @@ public class Conveyor : MonoBehaviour, IDragHandler {
         baggage.Set(id, color);
         if (id == GlobalData.BAGGAGE_30_ID)
         {
-            baggage.SetSpecial(ids);
+            baggage.SetSpecial(specialId);
         }
         else
         {

@@ -194,16 +194,16 @@ public class TestDebug : MonoBehaviour {
 			catch{
 			}
 		}
-		InputField inputItem2 = GameObject.Find("heroSubjugation(InputField)").GetComponent<InputField>();
-		int item2 = int.Parse(inputItem2.text);
-		if(item2 != PlayerPrefs.GetInt("heroSubjugation")){
-			PlayerPrefs.SetInt("heroSubjugation", item2);
+		InputField inputHeroSubjugation = GameObject.Find("heroSubjugation(InputField)").GetComponent<InputField>();
+		int heroSubjugation = int.Parse(inputHeroSubjugation.text);
+		if(heroSubjugation != PlayerPrefs.GetInt("heroSubjugation")){
+			PlayerPrefs.SetInt("heroSubjugation", heroSubjugation);
 			dataFlag = true;
 		}
-		InputField inputItem3 = GameObject.Find("heroineSubjugation(InputField)").GetComponent<InputField>();
-		int item3 = int.Parse(inputItem3.text);
-		if(item3 != PlayerPrefs.GetInt("heroineSubjugation")){
-			PlayerPrefs.SetInt("heroineSubjugation", item3);
+		InputField inputHeroineSubjugation = GameObject.Find("heroineSubjugation(InputField)").GetComponent<InputField>();
+		int heroineSubjugation = int.Parse(inputHeroineSubjugation.text);
+		if(heroineSubjugation != PlayerPrefs.GetInt("heroineSubjugation")){
+			PlayerPrefs.SetInt("heroineSubjugation", heroineSubjugation);
 			dataFlag = true;
 		}
 
