@@ -1072,19 +1072,19 @@ public class Area : MonoBehaviour
                         buyMotorLevelFlag = false;
                         if (conveyor.motorLevel < SettingData.motorLevelNeedMoneyList.Length)
                         {
-                            buyMotorLevelFlag = (mm.money > SettingData.motorLevelNeedMoneyList[conveyor.motorLevel]);
+                            buyMotorLevelFlag = (mm.money >= SettingData.motorLevelNeedMoneyList[conveyor.motorLevel]);
                         }
 
                         buyOilLevelFlag = false;
                         if (conveyor.oilLevel < SettingData.oilLevelNeedMoneyList.Length)
                         {
-                            buyOilLevelFlag = (mm.money > SettingData.oilLevelNeedMoneyList[conveyor.oilLevel]);
+                            buyOilLevelFlag = (mm.money >= SettingData.oilLevelNeedMoneyList[conveyor.oilLevel]);
                         }
 
                         buyCageLevelFlag = false;
                         if (conveyor.cageLevel < SettingData.cageLevelNeedMoneyList.Length)
                         {
-                            buyCageLevelFlag = (mm.money > SettingData.cageLevelNeedMoneyList[conveyor.cageLevel]);
+                            buyCageLevelFlag = (mm.money >= SettingData.cageLevelNeedMoneyList[conveyor.cageLevel]);
                         }
 
                         if (conveyor.GetMeter() >= sPoint + 1)
@@ -1872,7 +1872,7 @@ public class Area : MonoBehaviour
                         if (tutorialFlickNum == 2)
                         {
                             tutorialFlickBaggage = TUTORIAL_FLICKBAGGAGE_END;
-                            S_Lottery();
+                            S_Tutorial();
                         }
                         else
                         {
@@ -1948,7 +1948,7 @@ public class Area : MonoBehaviour
             hit = new RaycastHit();
 
             Vector3 currentMousePos = mm.mainCamera.ScreenToWorldPoint(oldScreenPosition);
-            int num = Mathf.FloorToInt(diffScreenPosition.magnitude) * 10;
+            int num = Mathf.FloorToInt(diffScreenPosition.magnitude * 10);
 
             for (int i = 0; i < num + 1; i++)
             {

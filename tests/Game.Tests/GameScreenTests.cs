@@ -163,6 +163,19 @@ public class GameScreenTests : GameTest
 	}
 
 	[Fact]
+	public void SwipeFromAboveTakesTheGondolaMemberItEndsOn()
+	{
+		// ゴンドラの真ん中に1人。花道のメンバーを仕分けてから、画面の真ん中から彼女の上端（9.6 単位下）まで
+		StartWith("", "", "\"dropList\":\"ee000ee00001001" + string.Concat(Enumerable.Repeat("ee000", 47)) + "\"");
+		Player.Run(50);
+		Sort(WaitForMember(b => true));
+		Player.Flick("Container/Game/UI_Move/Drop", 0f, -575f);
+		Player.Run(120);
+		Assert.Equal(0, Walkway.GetDropCount());
+		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	[Fact]
 	public void TappedPhotographerOpensTheArticleAndReturnGoesOn()
 	{
 		// モーター Lv6 で記事15のカメラマンが最初に来る
@@ -183,6 +196,14 @@ public class GameScreenTests : GameTest
 		Assert.Null(GameObject.Find("Container/Game/UI/Detail"));
 		Assert.Equal(1, PlayerPrefs.GetInt("item15"));
 		Assert.Empty(PlayerLoop.exceptions);
+	}
+
+	[Fact]
+	public void LevelUpSignShowsWhenTheMoneyJustPaysTheUpgrade()
+	{
+		StartWith(",\"money\":5000");
+		Player.Run(60);
+		Assert.True(Field<Image>(Area.Instance, "powerMotorLevelUpImage").enabled);
 	}
 
 	[Fact]

@@ -35,6 +35,12 @@ public class WalkwayTests : GameTest
 		Player.Run(60);
 		Assert.Equal(price, MainManager.Instance.money);
 		Assert.Equal(0, Area.Instance.combo);
+
+		// 2回めの正解で仕分けのチュートリアルは終わり、セーブに残る（2 = 終了）
+		Baggage third = WaitForMember();
+		Player.Flick(MEMBER, Toward(third, true), 0f);
+		Player.Run(60);
+		Assert.Equal(2, PlayerPrefs.GetInt("tutorialFlickBaggage"));
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 
