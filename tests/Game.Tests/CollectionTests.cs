@@ -103,7 +103,8 @@ public class CollectionTests : GameTest, IDisposable
 		Assert.Equal(0, UIDetail.itemIndex);
 		Turn("DetailGoods/Advance");
 		Assert.Equal("\n\n第２章をクリアすると出現", Text("DetailGoods/Page1/Description(Text)"));
-		// 2枚のページがそれぞれ数えるので、4回めでインタースティシャル
+		// 7回めのめくりでインタースティシャル
+		for (int i = 0; i < 3; i++) Turn("DetailGoods/Advance");
 		Assert.Equal(0, Count("[ad] interstitial shown"));
 		Turn("DetailGoods/Advance");
 		Assert.Equal(1, Count("[ad] interstitial shown"));
@@ -139,6 +140,11 @@ public class CollectionTests : GameTest, IDisposable
 		// グッズを持っていないメンバーに追記はない
 		Turn("DetailMonster/Advance");
 		Assert.DoesNotContain("【追記】", Text("DetailMonster/Page1/Description(Text)"));
+		// メンバーのページも7回めのめくりでインタースティシャル
+		for (int i = 0; i < 5; i++) Turn("DetailMonster/Advance");
+		Assert.Equal(0, Count("[ad] interstitial shown"));
+		Turn("DetailMonster/Advance");
+		Assert.Equal(1, Count("[ad] interstitial shown"));
 		Assert.Empty(PlayerLoop.exceptions);
 	}
 

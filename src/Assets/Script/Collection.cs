@@ -461,7 +461,15 @@ public class Collection : MonoBehaviour
 						float ix = (1080 * i) * d + pageX;
 						float mx = (-1080 + (1080 * i)) * d + pageX;
 						page.transform.localPosition = new Vector3(ix, pageY);
-						iTween.MoveTo(page, iTween.Hash("x", mx, "time", 0.5f, "easetype", iTween.EaseType.easeOutCubic, "oncomplete", "OnMoveDetailGoodsComplete", "oncompletetarget", gameObject));
+						// めくり終わりを知らせるのは入ってくるページだけ
+						if (i == 1)
+						{
+							iTween.MoveTo(page, iTween.Hash("x", mx, "time", 0.5f, "easetype", iTween.EaseType.easeOutCubic, "oncomplete", "OnMoveDetailGoodsComplete", "oncompletetarget", gameObject));
+						}
+						else
+						{
+							iTween.MoveTo(page, iTween.Hash("x", mx, "time", 0.5f, "easetype", iTween.EaseType.easeOutCubic));
+						}
 					}
 					pageIndex = (pageIndex + 1) % 2;
 					detailIndex = (detailIndex + d + SettingData.collectionGoodsList.Length) % SettingData.collectionGoodsList.Length;
@@ -494,7 +502,15 @@ public class Collection : MonoBehaviour
 						float ix = (1080 * i) * d + pageX;
 						float mx = (-1080 + (1080 * i)) * d + pageX;
 						page.transform.localPosition = new Vector3(ix, pageY);
-						iTween.MoveTo(page, iTween.Hash("x", mx, "time", 0.5f, "easetype", iTween.EaseType.easeOutCubic, "oncomplete", "OnMoveDetailMonsterComplete", "oncompletetarget", gameObject));
+						// めくり終わりを知らせるのは入ってくるページだけ
+						if (i == 1)
+						{
+							iTween.MoveTo(page, iTween.Hash("x", mx, "time", 0.5f, "easetype", iTween.EaseType.easeOutCubic, "oncomplete", "OnMoveDetailMonsterComplete", "oncompletetarget", gameObject));
+						}
+						else
+						{
+							iTween.MoveTo(page, iTween.Hash("x", mx, "time", 0.5f, "easetype", iTween.EaseType.easeOutCubic));
+						}
 					}
 					pageIndex = (pageIndex + 1) % 2;
 					detailIndex = (detailIndex + d + monsterList.Count) % monsterList.Count;
