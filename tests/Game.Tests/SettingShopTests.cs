@@ -52,6 +52,14 @@ public class SettingShopTests : GameTest
 	}
 
 	[Fact]
+	public void SoundEffectWithEveryChannelPlayingGetsNoChannel()
+	{
+		Player.Run(200);
+		for (int i = 0; i < SoundManager.se.SE_MAX; i++) SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION);
+		Assert.Equal(-1, SoundManager.Instance.PlaySE(SoundManager.se.SE_DECISION));
+	}
+
+	[Fact]
 	public void NotificationOffMeansPauseSchedulesNothing()
 	{
 		AndroidNotificationManager notifications = SA_Singleton<AndroidNotificationManager>.instance;
@@ -170,6 +178,8 @@ public class SettingShopTests : GameTest
 		Input("Chapter(InputField)", "3");
 		Input("Round(InputField)", "1");
 		Input("Combo(InputField)", "7");
+		// 数字でない欄があっても残りは反映される
+		Input("heroSubjugation(InputField)", "");
 		Player.Click("TestDebug.SetData", null);
 		Assert.Equal(2, PlayerPrefs.GetInt("chapter"));
 		Assert.Equal(1, PlayerPrefs.GetInt("round"));

@@ -194,17 +194,27 @@ public class TestDebug : MonoBehaviour {
 			catch{
 			}
 		}
-		InputField inputHeroSubjugation = GameObject.Find("heroSubjugation(InputField)").GetComponent<InputField>();
-		int heroSubjugation = int.Parse(inputHeroSubjugation.text);
-		if(heroSubjugation != PlayerPrefs.GetInt("heroSubjugation")){
-			PlayerPrefs.SetInt("heroSubjugation", heroSubjugation);
-			dataFlag = true;
+		try
+		{
+			InputField inputHeroSubjugation = GameObject.Find("heroSubjugation(InputField)").GetComponent<InputField>();
+			int heroSubjugation = int.Parse(inputHeroSubjugation.text);
+			if(heroSubjugation != PlayerPrefs.GetInt("heroSubjugation")){
+				PlayerPrefs.SetInt("heroSubjugation", heroSubjugation);
+				dataFlag = true;
+			}
 		}
-		InputField inputHeroineSubjugation = GameObject.Find("heroineSubjugation(InputField)").GetComponent<InputField>();
-		int heroineSubjugation = int.Parse(inputHeroineSubjugation.text);
-		if(heroineSubjugation != PlayerPrefs.GetInt("heroineSubjugation")){
-			PlayerPrefs.SetInt("heroineSubjugation", heroineSubjugation);
-			dataFlag = true;
+		catch{
+		}
+		try
+		{
+			InputField inputHeroineSubjugation = GameObject.Find("heroineSubjugation(InputField)").GetComponent<InputField>();
+			int heroineSubjugation = int.Parse(inputHeroineSubjugation.text);
+			if(heroineSubjugation != PlayerPrefs.GetInt("heroineSubjugation")){
+				PlayerPrefs.SetInt("heroineSubjugation", heroineSubjugation);
+				dataFlag = true;
+			}
+		}
+		catch{
 		}
 
 		if(chapterFlag){

@@ -162,6 +162,10 @@ public class SoundManager : MonoBehaviour
 			}
 			track++;
 		}
+		// 空きチャンネルが無ければ -1
+		if( TrackSE.Length <= track ){
+			track = -1;
+		}
 		return track;
 	}
 
