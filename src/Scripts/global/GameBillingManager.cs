@@ -50,14 +50,14 @@ public class GameBillingManager : MonoBehaviour
 		processing = true;
 		MainManager.Instance.ShopCover(true);
 
-		string url = "http://shop.example/app/shop.cgi?sku=" + SKU + "?a=purchase";
+		string url = "http://shop.example/app/shop.cgi?sku=" + SKU + "&a=purchase";
 		www = new WWW(url);
 	}
 
 	public static void consume(string SKU){
 		SA_Singleton<AndroidInAppPurchaseManager>.instance.consume(SKU);
 
-		string url = "http://shop.example/app/shop.cgi?sku=" + SKU + "?a=consume";
+		string url = "http://shop.example/app/shop.cgi?sku=" + SKU + "&a=consume";
 		www = new WWW(url);
 	}
 
@@ -119,13 +119,13 @@ public class GameBillingManager : MonoBehaviour
 		
 		if(result.isSuccess) {
 
-			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "?a=purchase_success";
+			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "&a=purchase_success";
 			www = new WWW(url);
 
 			GameBillingManager.OnProcessingPurchasedProduct(result.purchase);
 		} else {
 
-			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "?a=purchase_failed";
+			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "&a=purchase_failed";
 			www = new WWW(url);
 
 			AndroidMessage.Create("Product Purchase Failed", result.response.ToString() + " " + result.message);
@@ -141,13 +141,13 @@ public class GameBillingManager : MonoBehaviour
 		
 		if(result.isSuccess) {
 
-			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "?a=consume_success";
+			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "&a=consume_success";
 			www = new WWW(url);
 
 			GameBillingManager.OnProcessingConsumeProduct(result.purchase);
 		} else {
 
-			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "?a=consume_failed";
+			string url = "http://shop.example/app/shop.cgi?sku=" + result.purchase.SKU + "&a=consume_failed";
 			www = new WWW(url);
 
 			AndroidMessage.Create("Product Cousume Failed", result.response.ToString() + " " + result.message);
